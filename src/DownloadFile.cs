@@ -87,18 +87,21 @@ namespace MameCompiler64
 					response = (HttpWebResponse)request.GetResponse();
 					long contentLength = response.ContentLength;
 				
-					using (System.IO.Stream stream = client.OpenRead(m_fileName)) {
-						using (System.IO.Stream outputStream = new FileStream(m_destinationFolder, FileMode.Create, FileAccess.Write, FileShare.None)) {
+					using (System.IO.Stream stream = response.GetResponseStream()) {
+						using (System.IO.Stream outputStream = new FileStream(m_destinationFolder, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None)) {
+							outputStream.SetLength(m_startPos);
 							outputStream.Position = m_startPos;
 						
 							int bytesRead = 0;
 							int index = 0;
+							long sampleBytes = 0;
 							byte[] buffer = new byte[4096];
 						
 							m_speedTimer.Start();
 						
 							while ((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0) {
 								outputStream.Write(buffer, 0, bytesRead);
+								sampleBytes += bytesRead;
 							
 								// The timer is paused around the UI callback so time spent in the
 								// window is not counted as transfer time.
@@ -115,7 +118,8 @@ namespace MameCompiler64
 								// The speed is refreshed only on every sixth read.
 								if (++index > 5) {
 									index = 0;
-									m_downloadSpeed = Math.Max((long)Math.Round(20 * 1024/(m_speedTimer.ElapsedMilliseconds/(double)1000)), 0);
+									m_downloadSpeed = Math.Max((long)Math.Round(sampleBytes/(m_speedTimer.ElapsedMilliseconds/(double)1000)), 0);
+									sampleBytes = 0;
 									m_speedTimer.Reset();
 								}
 							

@@ -43,18 +43,20 @@ namespace MameCompiler64
 		}
 
 		/// <summary>
-		/// Runs on a worker thread, not the UI thread. The archive is deleted before subscribers
-		/// are told.
+		/// Runs on a worker thread, not the UI thread. The archive is deleted, only when the archiver
+		/// exited with 0, before subscribers are told; the Process is disposed after them.
 		/// </summary>
 		private static void zipProcess_Exited(object sender, EventArgs e)
 		{
-			if (m_deleteWhenDone) {
+			if (m_deleteWhenDone && ((Process)sender).ExitCode == 0) {
 				File.Delete(m_fileName);
 			}
 			
 			if (UnzipFile.ZipProcessExited != null) {
 				UnzipFile.ZipProcessExited(sender, e);
 			}
+
+			((Process)sender).Dispose();
 		}
 	}
 }

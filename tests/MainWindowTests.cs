@@ -79,7 +79,7 @@ public class MainWindowTests : IDisposable
 	/// <summary>
 	/// Serves each request on a thread of its own from 127.0.0.1 on a free port, and returns its URL.
 	/// </summary>
-	private static string Serve(Action<HttpListenerResponse> respond)
+	private static string Serve(Action<HttpListenerRequest, HttpListenerResponse> respond)
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -94,7 +94,7 @@ public class MainWindowTests : IDisposable
 				HttpListenerContext context = listener.GetContext();
 				new Thread(() => {
 					try {
-						respond(context.Response);
+						respond(context.Request, context.Response);
 						context.Response.Close();
 					} catch (Exception) {
 					}
@@ -161,20 +161,32 @@ public class MainWindowTests : IDisposable
 	public void DownloadExtractsTheServedArchive()
 	{
 		byte[] archive = File.ReadAllBytes(MakeArchive());
-		Download(Serve(response => {
-			response.ContentLength64 = archive.Length;
-			response.OutputStream.Write(archive, 0, archive.Length);
-		}));
+		string url = Serve((request, response) => {
+			int start = (request.Headers["Range"] == null) ? 0 : int.Parse(request.Headers["Range"].Substring(6).TrimEnd('-'));
+			response.ContentLength64 = archive.Length - start;
+			response.OutputStream.Write(archive, start, archive.Length - start);
+		});
+		Download(url);
 		WaitFor(() => Status() == "The archive was extracted.");
 		AssertTree(Path.Combine(m_temp, "out"));
 		Assert.False(File.Exists(Path.Combine(m_temp, "download.7z")));
 		Assert.Equal(100, Find<ProgressBar>("progressBar").Value);
+
+		// A resumed download asks for the rest alone and keeps the part already saved.
+		string file = Path.Combine(m_temp, "resumed.7z");
+		using (FileStream part = File.Create(file)) {
+			part.Write(archive, 0, archive.Length / 2);
+		}
+		bool done = false;
+		new DownloadFile(m_form, url, file, null, archive.Length / 2).OnDownloadUpdate = (position, bytesRead, totalBytes, percent, speed, isComplete) => done = isComplete;
+		WaitFor(() => done);
+		Assert.Equal(archive, File.ReadAllBytes(file));
 	}
 
 	[Fact]
 	public void DownloadErrorsAreShownAndNothingIsExtracted()
 	{
-		Download(Serve(response => response.StatusCode = 404));
+		Download(Serve((request, response) => response.StatusCode = 404));
 		WaitFor(() => Status() != "");
 		Assert.Contains("404", Status());
 		Assert.False(Directory.Exists(Path.Combine(m_temp, "out")));
@@ -188,7 +200,7 @@ public class MainWindowTests : IDisposable
 	public void StopOrClosingTheWindowEndsALongDownload()
 	{
 		int ended = 0;
-		string url = Serve(response => {
+		string url = Serve((request, response) => {
 			response.ContentLength64 = 1 << 30;
 			try {
 				while (true) {
@@ -203,12 +215,12 @@ public class MainWindowTests : IDisposable
 		WaitFor(() => Status() != "");
 		Click("btnStop");
 		WaitFor(() => Status() == "Thread was being aborted.");
-		WaitFor(() => ended == 2);
+		WaitFor(() => ended == 1);
 
 		Download(url);
 		WaitFor(() => Status() != "Thread was being aborted.");
 		m_form.Close();
-		WaitFor(() => ended == 4);
+		WaitFor(() => ended == 2);
 	}
 
 	[Fact]
