@@ -20,8 +20,8 @@ namespace MameCompiler64
 		
 		private Control m_parent;
 
-		private string m_fileName;
-		private string m_destinationFolder;
+		private string m_url;
+		private string m_destinationFile;
 		private string m_extractFolder;
 		
 		private int m_startPos;
@@ -42,11 +42,11 @@ namespace MameCompiler64
 		public delegate void DownloadUpdateCallback(long position, long bytesRead, long totalBytes, int percent, long speed, bool isComplete);
 		public DownloadUpdateCallback OnDownloadUpdate;
 
-		public DownloadFile(Control parent, string fileName, string destinationFolder, string extractFolder, int startPos)
+		public DownloadFile(Control parent, string url, string destinationFile, string extractFolder, int startPos)
 		{
 			m_parent = parent;
-			m_fileName = fileName;
-			m_destinationFolder = destinationFolder;
+			m_url = url;
+			m_destinationFile = destinationFile;
 			m_extractFolder = extractFolder;
 			m_startPos = startPos;
 
@@ -75,11 +75,11 @@ namespace MameCompiler64
 
 			try {
 				using (WebClient client = new WebClient()) { 
-					client.Headers.Add("Referer", GetParentUriString(m_fileName));
+					client.Headers.Add("Referer", GetParentUriString(m_url));
 					client.Headers.Add("Accept-Encoding", "gzip,deflate");
 					client.Headers.Add(HttpRequestHeader.UserAgent, "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1; .NET CLR 1.1.4322; .NET CLR 2.0.50727)");
 				
-					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(m_fileName);
+					HttpWebRequest request = (HttpWebRequest)WebRequest.Create(m_url);
 					request.AddRange(m_startPos);
 				
 					request.Credentials = CredentialCache.DefaultCredentials;
@@ -88,7 +88,7 @@ namespace MameCompiler64
 					long contentLength = response.ContentLength;
 				
 					using (System.IO.Stream stream = response.GetResponseStream()) {
-						using (System.IO.Stream outputStream = new FileStream(m_destinationFolder, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None)) {
+						using (System.IO.Stream outputStream = new FileStream(m_destinationFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None)) {
 							outputStream.SetLength(m_startPos);
 							outputStream.Position = m_startPos;
 						
