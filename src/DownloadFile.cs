@@ -126,7 +126,7 @@ namespace MameCompiler64
 								// Invoke on a disposed control throws. It also blocks this thread
 								// until the callback returns.
 								if (OnDownloadUpdate != null && !m_parent.IsDisposed) {
-									m_parent.Invoke(new DownloadUpdateCallback(OnDownloadUpdate), new object[]{m_downloadPosition, m_bytesRead, m_totalBytes, m_downloadPercent, m_downloadSpeed, false});
+									m_parent.Invoke(OnDownloadUpdate, new object[]{m_downloadPosition, m_bytesRead, m_totalBytes, m_downloadPercent, m_downloadSpeed, false});
 								}
 							
 								m_speedTimer.Start();
@@ -154,7 +154,7 @@ namespace MameCompiler64
 				// The final update has isComplete true and is sent even after an error or abort.
 				// ErrorMessage then tells them apart.
 				if (OnDownloadUpdate != null && !m_parent.IsDisposed) {
-					m_parent.Invoke(new DownloadUpdateCallback(OnDownloadUpdate), new object[]{m_downloadPosition, m_bytesRead, m_totalBytes, m_downloadPercent, m_downloadSpeed, true});
+					m_parent.Invoke(OnDownloadUpdate, new object[]{m_downloadPosition, m_bytesRead, m_totalBytes, m_downloadPercent, m_downloadSpeed, true});
 				}
 			}
 		}
